@@ -1,0 +1,4 @@
+public static class ControllerGpdrData
+{
+    public static bool IsAccept;
+}

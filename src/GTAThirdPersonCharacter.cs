@@ -1,0 +1,6 @@
+namespace UnityStandardAssets.Characters.ThirdPerson
+{
+    public class GTAThirdPersonCharacter : ThirdPersonCharacter
+    {
+    }
+}
