@@ -82,6 +82,7 @@ public class TimerCloseQuest : MonoBehaviour
     public IEnumerator DecreaseTime(float deltaTime)
     {
         isDoneTimer = false;
+        _workingCorutine = true;
         float endValue = timeInSeconds - deltaTime;
         
         if (endValue < 0)

@@ -13,6 +13,7 @@ public static class TransformExtension
                 UnionSorting(tform);
                 break;
             case SortingType.ByName:
+                SortingByName(tform);
                 break;
         }
     }
@@ -55,5 +56,17 @@ public static class TransformExtension
         }
     }
 
-    static void SortingByName() { }
+    static void SortingByName(Transform tform)
+    {
+        List<Transform> childrens = new List<Transform>();
+        foreach (Transform child in tform)
+        {
+            childrens.Add(child);
+        }
+        childrens.Sort((a, b) => string.Compare(a.name, b.name));
+        foreach (Transform child in childrens)
+        {
+            child.SetAsLastSibling();
+        }
+    }
 }
