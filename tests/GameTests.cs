@@ -304,7 +304,7 @@ public class GameTests : IDisposable
     {
         TimerCloseQuest timer = Timer(10);
         Text text = timer.GetComponent<Text>();
-        Run(0.5f);
+        Run(0.25f);
         timer.StartCoroutine(timer.DecreaseTime(5));
         Assert.Equal(Color.red, text.color);
         Run(1);
