@@ -54,6 +54,7 @@ namespace UnityEngine
         }
 
         internal static IEnumerable<GameObject> Active() { return objects.Where(o => o.activeInHierarchy); }
+        internal static IEnumerable<T> Active<T>() { return Active().SelectMany(o => o.components).OfType<T>(); }
 
         internal static void Refresh(GameObject root)
         {

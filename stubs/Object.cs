@@ -25,7 +25,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return Engine.Active().SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+            return Engine.Active<T>().FirstOrDefault();
         }
 
         public static T Instantiate<T>(T original) where T : Object

@@ -38,7 +38,7 @@ namespace UnityEngine
             hitInfo = new RaycastHit();
             Vector3 d = direction.normalized;
             float nearest = float.MaxValue;
-            foreach (SphereCollider s in Engine.Active().SelectMany(o => o.components).OfType<SphereCollider>())
+            foreach (SphereCollider s in Engine.Active<SphereCollider>())
             {
                 Vector3 m = origin - s.transform.position;
                 float b = N.Vector3.Dot(m, d), disc = b * b - m.sqrMagnitude + s.radius * s.radius;
@@ -57,7 +57,7 @@ namespace UnityEngine
     {
         public static Camera main
         {
-            get { return Engine.Active().Where(o => o.tag == "MainCamera").SelectMany(o => o.components).OfType<Camera>().FirstOrDefault(); }
+            get { return Engine.Active<Camera>().FirstOrDefault(c => c.gameObject.tag == "MainCamera"); }
         }
     }
 
