@@ -30,7 +30,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
+            GameObject source = Owner(original);
             GameObject copy = Clone(source, null);
             Engine.Refresh(copy);
             return copy as T ?? copy.components[source.components.IndexOf(original as Component)] as T;
@@ -39,11 +39,13 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
-            Transform t = (copy as GameObject ?? (copy as Component).gameObject).transform;
+            Transform t = Owner(copy).transform;
             t.position = position;
             t.rotation = rotation;
             return copy;
         }
+
+        static GameObject Owner(Object o) { return o as GameObject ?? ((Component)o).gameObject; }
 
         static GameObject Clone(GameObject source, Transform parent)
         {

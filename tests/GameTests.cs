@@ -60,16 +60,22 @@ public class GameTests : IDisposable
         Assert.Equal("3", text.text);
     }
 
+    // A button carrying the script, started, then clicked.
+    static void Click<T>() where T : Component
+    {
+        Button button = Add<Button>();
+        button.gameObject.AddComponent<T>();
+        Engine.Step(0.25f);
+        button.onClick.Invoke();
+    }
+
     [Fact]
     public void GdprOpenWithdrawOpensTheWithdrawPanel()
     {
         ControllerPrivacyPolicyPanels panels = Add<ControllerPrivacyPolicyPanels>();
         panels.withdrawPanel = new GameObject("withdraw");
         panels.withdrawPanel.SetActive(false);
-        Button button = Add<Button>();
-        button.gameObject.AddComponent<GdprOpenWithdraw>();
-        Engine.Step(0.25f);
-        button.onClick.Invoke();
+        Click<GdprOpenWithdraw>();
         Assert.True(panels.withdrawPanel.activeSelf);
     }
 
@@ -81,10 +87,7 @@ public class GameTests : IDisposable
         panels.withdrawPanel = new GameObject("withdraw");
         panels.loadingPanel = new GameObject("loading");
         panels.loadingPanel.SetActive(false);
-        Button button = Add<Button>();
-        button.gameObject.AddComponent<GdprAddWithdrawYes>();
-        Engine.Step(0.25f);
-        button.onClick.Invoke();
+        Click<GdprAddWithdrawYes>();
         Assert.False(ControllerGpdrData.IsAccept);
         Assert.False(panels.withdrawPanel.activeSelf);
         Assert.True(panels.loadingPanel.activeSelf);
@@ -97,10 +100,7 @@ public class GameTests : IDisposable
         menu.menuPanel = new GameObject("menu");
         menu.menuPanel.SetActive(false);
         menu.openPanel = new GameObject("privacy");
-        Button button = Add<Button>();
-        button.gameObject.AddComponent<GdprAddBackListener>();
-        Engine.Step(0.25f);
-        button.onClick.Invoke();
+        Click<GdprAddBackListener>();
         Assert.True(menu.menuPanel.activeSelf);
         Assert.False(menu.openPanel.activeSelf);
     }
