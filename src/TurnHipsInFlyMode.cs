@@ -52,10 +52,9 @@ public class TurnHipsInFlyMode : MonoBehaviour
 			} else {
 				onGround = false;
 
-				// On the first flying frame currentX restarts from the rotation quaternion's x
-				// component, not from an angle in degrees.
+				// On the first flying frame currentX restarts from the current X angle in degrees.
 				if (!firstFly) {
-					currentX = transform.rotation.x;
+					currentX = transform.eulerAngles.x;
 					firstFly = true;
 				}
 
@@ -64,8 +63,7 @@ public class TurnHipsInFlyMode : MonoBehaviour
 			}
 
 		} else {
-			// Leaving fly mode sets the rotation to an all-zero quaternion instead of identity.
-			transform.rotation = new Quaternion (0, 0, 0, 0);
+			transform.rotation = Quaternion.identity;
 			onFly = false;
 
 			// The coroutine starts again on every frame that "OnGround" is false, so many can be

@@ -1,4 +1,5 @@
 // Stands in for the Unity engine: the Transform, which keeps its pose local to its parent.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using N = System.Numerics;
@@ -23,6 +24,21 @@ namespace UnityEngine
             get { return parent == null ? localRotation : parent.rotation * localRotation; }
             set { localRotation = parent == null ? value : (Quaternion)N.Quaternion.Inverse(parent.rotation) * value; }
         }
+
+        // The angles that Quaternion.Euler turns back into this rotation, each from 0 to 360.
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                Quaternion q = rotation;
+                Vector3 radians = new Vector3((float)Math.Asin(Math.Clamp(2 * (q.w * q.x - q.y * q.z), -1, 1)),
+                    (float)Math.Atan2(2 * (q.x * q.z + q.w * q.y), 1 - 2 * (q.x * q.x + q.y * q.y)),
+                    (float)Math.Atan2(2 * (q.x * q.y + q.w * q.z), 1 - 2 * (q.x * q.x + q.z * q.z)));
+                return new Vector3(Degrees(radians.x), Degrees(radians.y), Degrees(radians.z));
+            }
+        }
+
+        static float Degrees(float radians) { return (radians * 180 / (float)Math.PI + 360) % 360; }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Transform root { get { return parent == null ? this : parent.root; } }

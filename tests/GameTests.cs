@@ -358,7 +358,7 @@ public class GameTests : IDisposable
         Assert.NotEqual(forward, hips.rotation);
         body.SetBool("FlyMode", false);
         Run(0.25f);
-        Assert.Equal(new Quaternion(), hips.rotation);
+        Assert.Equal(Quaternion.identity, hips.rotation);
     }
 
     class State : AbstractState
