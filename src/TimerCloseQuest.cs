@@ -23,6 +23,7 @@ public class TimerCloseQuest : MonoBehaviour
     void OnEnable()
     {
         _lastTime = 0;
+        _workingCorutine = false;
         timeInSeconds = timeDefault;
         // Splits the total into minutes and seconds for mm:ss, for example 75 seconds shows as
         // 01:15.
@@ -98,7 +99,7 @@ public class TimerCloseQuest : MonoBehaviour
         {
             timeInSeconds = Mathf.MoveTowards(timeInSeconds, endValue, Time.deltaTime * 10);
             int minunts = (int)(timeInSeconds / 60);
-            float seconds = timeInSeconds - minunts * 60; 
+            int seconds = (int)(timeInSeconds - minunts * 60);
             _text.text = string.Format("{0:00}:{1:00}", minunts, seconds);
             yield return new WaitForEndOfFrame();
         }

@@ -288,7 +288,8 @@ public class GameTests : IDisposable
     [Fact]
     public void TimerCloseQuestCountsDownAndFailsTheQuestAtZero()
     {
-        Text text = Timer(75).GetComponent<Text>();
+        TimerCloseQuest timer = Timer(75);
+        Text text = timer.GetComponent<Text>();
         Assert.Equal("01:15", text.text);
         Run(1);
         Assert.Equal("01:14", text.text);
@@ -297,6 +298,9 @@ public class GameTests : IDisposable
         Run(0.25f);
         Assert.Equal("00:00", text.text);
         Assert.False(result);
+        timer.enabled = true;
+        Run(1);
+        Assert.Equal("01:14", text.text);
     }
 
     [Fact]
