@@ -51,5 +51,6 @@ public class IsCameraFarAwayThenDestroyNPC : MonoBehaviour
     void QuestComplete(bool state)
     {
         afterQuestComplete = false;
+        GTAQuestSystem.OnQuestCompleted -= QuestComplete;
     }
 }
