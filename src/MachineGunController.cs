@@ -65,7 +65,7 @@ public class MachineGunController : MonoBehaviour
 					if (hit.rigidbody.transform.root.GetComponent <CharLife> ()) {
 						hit.rigidbody.transform.root.GetComponent <CharLife> ().TakeDamage (50, gameObject, 1f);
 
-						ob = (Transform) Instantiate (blood, hit.point, new Quaternion ());
+						ob = Instantiate (blood, hit.point, new Quaternion ());
 						Destroy (ob.gameObject, 0.5f);
 					}
 					
@@ -82,7 +82,7 @@ public class MachineGunController : MonoBehaviour
 				// Sparks appear only when no blood was spawned, including hits without a
 				// rigidbody.
 				if (ob == null) {
-					ob = (Transform) Instantiate (sparks, hit.point, new Quaternion ());
+					ob = Instantiate (sparks, hit.point, new Quaternion ());
 					Destroy (ob.gameObject, 0.3f);
 				}
 			}
