@@ -98,9 +98,9 @@ public class TimerCloseQuest : MonoBehaviour
         while (Mathf.Abs(timeInSeconds - endValue) >= 0.1f)
         {
             timeInSeconds = Mathf.MoveTowards(timeInSeconds, endValue, Time.deltaTime * 10);
-            int minunts = (int)(timeInSeconds / 60);
-            int seconds = (int)(timeInSeconds - minunts * 60);
-            _text.text = string.Format("{0:00}:{1:00}", minunts, seconds);
+            int minutes = (int)(timeInSeconds / 60);
+            int seconds = (int)(timeInSeconds - minutes * 60);
+            _text.text = string.Format("{0:00}:{1:00}", minutes, seconds);
             yield return new WaitForEndOfFrame();
         }
         
